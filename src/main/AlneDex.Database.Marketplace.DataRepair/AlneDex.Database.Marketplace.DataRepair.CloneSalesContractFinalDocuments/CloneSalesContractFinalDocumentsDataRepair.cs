@@ -105,8 +105,7 @@ namespace AlneDex.Database.Marketplace.DataRepair.CloneSalesContractFinalDocumen
         /// <returns>Clone of ProcurementContractFinalDocument containing also information of its source final document from procurement contract.</returns>
         private static Document createNewDocumentToAddToSalesContract(Document procurementContractFinalDocument, string salesContractIdentifier)
         {
-            Document procurementContractFinalDocumentMonitored = procurementContractFinalDocument;
-            Document salesContractFinalDocument = procurementContractFinalDocumentMonitored.Clone(new EntityCloneConfiguration() { MarkAsNew = true, CleanParents = true });
+            Document salesContractFinalDocument = procurementContractFinalDocument.Clone(new EntityCloneConfiguration() { MarkAsNew = true, CleanParents = true });
             if (salesContractFinalDocument.Owners == null)
             {
                 salesContractFinalDocument.Owners = new EntityList<Owner>();
