@@ -22,14 +22,14 @@ namespace AlneDex.Database.Marketplace.DataRepair.CloneSalesContractFinalDocumen
         {
             long procurementContractId = 11;
             ProcurementContract procurementContract = ProcurementContractGenerated.Repository.GetById(procurementContractId);
-            EntityList<Document> documentsFinalDocuments = new EntityList<Document>();
-            documentsFinalDocuments.AddRange(procurementContract.FinalDocuments);
+            EntityList<Document> procurementContractFinalDocuments = new EntityList<Document>();
+            procurementContractFinalDocuments.AddRange(procurementContract.FinalDocuments);
 
             SalesContract contract = SalesContractGenerated.Repository.GetSalesContractForProcurementContract(procurementContract.UniqueIdentifier, procurementContract.SupplierCompanyCode);
 
             EntityList<Document> documentsToAdd = new EntityList<Document>();
             EntityList<Document> documentsToDelete = new EntityList<Document>();
-            updateContractFinalDocuments(contract, documentsToAdd, documentsToDelete, documentsFinalDocuments);
+            updateContractFinalDocuments(contract, documentsToAdd, documentsToDelete, procurementContractFinalDocuments);
 
             EntityIdListDataRecord filesToArchiveList = new EntityIdListDataRecord();
             if (documentsToDelete.Count > 0)
@@ -74,9 +74,9 @@ namespace AlneDex.Database.Marketplace.DataRepair.CloneSalesContractFinalDocumen
             {
                 contractDocumentsDictionary.Add(document.FileId, document);
             }
-            foreach (Document document2 in contract.FinalDocuments)
+            foreach (Document salesContractDocument in contract.FinalDocuments)
             {
-                salesContractDocumentsDictionary.Add(document2.FileId, document2);
+                salesContractDocumentsDictionary.Add(salesContractDocument.FileId, salesContractDocument);
             }
             foreach (string fileId in contractDocumentsDictionary.Keys)
             {
