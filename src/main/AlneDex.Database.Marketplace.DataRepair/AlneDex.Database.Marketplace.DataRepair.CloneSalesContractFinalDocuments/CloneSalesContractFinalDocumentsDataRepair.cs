@@ -66,11 +66,11 @@ namespace AlneDex.Database.Marketplace.DataRepair.CloneSalesContractFinalDocumen
             }
         }
 
-        private static EntityList<Document> updateContractFinalDocuments(SalesContract contract, EntityList<Document> documentsToAddToSalesContract, EntityList<Document> documentsToDeleteOnSalesContract, EntityList<Document> contractFinalDocuments)
+        private static EntityList<Document> updateContractFinalDocuments(SalesContract contract, EntityList<Document> documentsToAddToSalesContract, EntityList<Document> documentsToDeleteOnSalesContract, EntityList<Document> procurementContractFinalDocuments)
         {
             Dictionary<string, Document> contractDocumentsDictionary = new Dictionary<string, Document>();
             Dictionary<string, Document> salesContractDocumentsDictionary = new Dictionary<string, Document>();
-            foreach (Document document in contractFinalDocuments)
+            foreach (Document document in procurementContractFinalDocuments)
             {
                 contractDocumentsDictionary.Add(document.FileId, document);
             }
